@@ -55,6 +55,10 @@ namespace StanfordBinet
                 mExaminee.Examinee_School = Examinee_School_txt.Text;
                 mExaminee.Examiner_Name = examiner_name_txt.Text;
                 mExaminee.Examinee_st_total = st_total.Text;
+                mExaminee.Examinee_m_total = m_total.Text;
+                mExaminee.Examinee_sk_total = sk_total.Text;
+                mExaminee.Examinee_bm_total = bm_total.Text;
+                mExaminee.Examinee_za_total = za_total.Text;
                 mExaminee.Examinee_bm1 = bm1.Text;
                 mExaminee.Examinee_bm2 = bm2.Text;
                 mExaminee.Examinee_bm3 = bm3.Text;
