@@ -18,7 +18,6 @@ namespace StanfordBinet.Tests
             public string Examinee_ID { get; set; }
             public string Examinee_Name { get; set; }
             public string Examinee_st_total { get; set; }
-            public string Examinee_DA_Total { get; set; }
             public DateTime BirthSelectedDate { get; set; }
             public DateTime TestSelectedDate { get; set; }
         }
@@ -57,7 +56,6 @@ namespace StanfordBinet.Tests
             Assert.Equal("7", read.Examinee_ID);
             Assert.Equal("سارة", read.Examinee_Name);
             Assert.Null(read.Examinee_st_total);
-            Assert.Null(read.Examinee_DA_Total);
             Assert.Equal(new DateTime(2016, 8, 2), read.BirthSelectedDate);
             Assert.Equal(new DateTime(2025, 12, 13), read.TestSelectedDate);
             Assert.Equal(8, BinarySerialization.ReadFromBinaryFile<int>(idPath));
