@@ -275,7 +275,14 @@ namespace StanfordBinet
                     // Age is encoded as years plus tenths for months, e.g. 7 years 4 months
                     // becomes 7.4. Months of 10 or 11 would reach 8.0 or above and are capped at
                     // .9 so the value never crosses into the next year.
-                    double AgeFrom = Convert.ToDouble((AgeYear.Inlines.FirstInline as Run).Text);
+                    double AgeFrom = 0;
+                    try
+                    {
+                        // A "-" age (test date on or before the birth date) ends the handler here.
+                        AgeFrom = Convert.ToDouble((AgeYear.Inlines.FirstInline as Run).Text);
+                    }
+                    catch
+                    { return; }
                     try
                     {
                         double AgeMonththis = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
@@ -586,7 +593,13 @@ namespace StanfordBinet
                     // Uses resource "A" rather than "A_None", so the two sheets score against
                     // different norm tables with the same row layout.
                     var degreetotal = (JArray.Parse(StanfordBinet.Properties.Resources.A)).ToList();
-                    double AgeFrom = Convert.ToDouble((AgeYear.Inlines.FirstInline as Run).Text);
+                    double AgeFrom = 0;
+                    try
+                    {
+                        AgeFrom = Convert.ToDouble((AgeYear.Inlines.FirstInline as Run).Text);
+                    }
+                    catch
+                    { return; }
                     try
                     {
                         double AgeMonththis = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
