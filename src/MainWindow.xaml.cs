@@ -150,7 +150,7 @@ namespace StanfordBinet
 
         public void Write_Report()
         {
-            string path = Environment.CurrentDirectory+"/Resources/Report.htm";
+            string path = AppDomain.CurrentDomain.BaseDirectory + "Resources/Report.htm";
             string path2 = Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)+"\\StanfordBinet").FullName + "\\Report_Generated.html";
             try
             {
