@@ -276,16 +276,16 @@ namespace StanfordBinet
             bm_total_3.Text = total_degrees_4.Text;
             za_total_3.Text = total_degrees_5.Text;
             string total = total_degree3.Text = total_degree.Text;
-            // Nothing in this handler catches a failed lookup. First throws when no row's total
-            // text contains the overall total.
+            // Nothing in this handler catches a failed lookup, so a total with no row equal to
+            // it, an empty one included, clears the outputs instead of throwing.
             var collection = JArray.Parse(Properties.Resources.B_None).ToList();
-            total_degree3_percent.Text = collection.Where(x => x["total"].ToString().Contains(total)).Select(x => x["percent"]).First().ToString();
-            total_degree3_rm.Text = collection.Where(x => x["total"].ToString().Contains(total)).Select(x => x["rm"]).First().ToString();
+            total_degree3_percent.Text = collection.Where(x => x["total"].ToString() == total).Select(x => x["percent"]).FirstOrDefault()?.ToString();
+            total_degree3_rm.Text = collection.Where(x => x["total"].ToString() == total).Select(x => x["rm"]).FirstOrDefault()?.ToString();
             // The Tag of the selected Trust item names the interval column, whose value holds
             // "lower,upper". For example, "95,105" gives 95 here and 105 in the next line. A value
             // without a comma puts the same number in both.
-            total_degree3_from.Content = collection.Where(x => x["total"].ToString().Contains(total)).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).First().ToObject<string>().Split(new char[] { ',' }).First();
-            total_degree3_to.Content = collection.Where(x => x["total"].ToString().Contains(total)).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).First().ToObject<string>().Split(new char[] { ',' }).Last();
+            total_degree3_from.Content = collection.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(new char[] { ',' }).First();
+            total_degree3_to.Content = collection.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(new char[] { ',' }).Last();
 
 
 

@@ -9,8 +9,8 @@ namespace StanfordBinet.Tests
 {
     /// <summary>
     /// The scoring handlers parse these tables from Properties.Resources and take the first row
-    /// whose text contains the score; these tests apply that same rule to every score a handler
-    /// can compute.
+    /// whose text contains the score (the composites' tables: whose total equals it); these tests
+    /// apply the substring rule to every score a handler can compute, so each finds its own row.
     /// </summary>
     public class NormTableTests
     {
