@@ -468,6 +468,7 @@ namespace StanfordBinet
                 BirthDay.Inlines.Add(testresult.Examinee_BirthDay);
 
                 Examinee_Class_txt.Text = testresult.Examinee_Class;
+                Examinee_Relative_Txt.Text = testresult.Examinee_Relative;
                 Examinee_Gender_txt.Text = testresult.Examinee_Gender;
                 Examinee_ID_txt.Text = testresult.Examinee_IDCard;          
                 examinee_name_txt.Text = testresult.Examinee_Name;
