@@ -54,6 +54,7 @@ namespace StanfordBinet
                     // would put "9" first.
                     Examinees = new ObservableCollection<Examinee>(Examinees.OrderByDescending(item => Convert.ToInt32(item.Examinee_ID)));
                     Examinees_DataGrid.ItemsSource = Examinees;
+                    Examinees_DataGrid.Tag = "D";
                     Examinees_DataGrid.UpdateLayout();
                     // After a rebuild nothing is ticked, so delete starts disabled.
                     deletebtn.IsEnabled = false;
@@ -147,6 +148,7 @@ namespace StanfordBinet
                 // and any other key clears the whole chain.
                 if (D == true && E == true && B == true && U == true && G == true && six == true && two == true && three == true && seven == true)
                 {
+                    D = E = B = U = G = six = two = three = seven = false;
                     enabledebug = !enabledebug;
                 }
             }
@@ -371,7 +373,7 @@ namespace StanfordBinet
 
         private void TextBox_PreviewTextInput3(object sender, TextCompositionEventArgs e)
         {
-            Regex regex = new Regex("^([1-9][0-9]{0,2}|36)$. [1-9][0-9]{0,2}");
+            Regex regex = new Regex("[^0-9]+");
 
             e.Handled = regex.IsMatch(e.Text);
         }
@@ -381,7 +383,7 @@ namespace StanfordBinet
             try
             {
                 // The WebBrowser document is accessed through dynamic, so member names are
-                // resolved at run time and any failure ends up in the empty catch.
+                // resolved at run time and any failure ends up in the catch, which says so.
                 dynamic doc = MyBrowser.Document;
                 string startupPath = doc.documentElement.InnerHtml;
                 Microsoft.Win32.SaveFileDialog saveFileDialog1 = new Microsoft.Win32.SaveFileDialog();
@@ -402,7 +404,7 @@ namespace StanfordBinet
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { MessageBox.Show("!خطأ في حفظ التقرير"); }
         }
 
 
