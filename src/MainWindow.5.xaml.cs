@@ -442,6 +442,10 @@ namespace StanfordBinet
             try
             {
                 Examinee testresult = BinarySerialization.ReadFromBinaryFile<Examinee>(path + btn.Tag?.ToString() + ".bin");
+                // The report then shows the record on screen, and a save while viewing takes the
+                // next free number instead of overwriting the record saved last.
+                mExaminee = testresult;
+                ID = BinarySerialization.ReadFromBinaryFile<int>(path + "ID.bin");
 
                 AgeYear.Inlines.Clear();
                 AgeMonth.Inlines.Clear();
