@@ -23,15 +23,15 @@ namespace StanfordBinet
         /// </summary>
         private void SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
-            DateTime dt_new_birth_rate = new DateTime();
-            TimeSpan dt_by_us = new TimeSpan();
+            DateTime ageAsDate = new DateTime();
+            TimeSpan ageSpan = new TimeSpan();
             try
             {
-                DateTime dt_365_rate = TestDate.SelectedDate.Value;
-                dt_by_us = dt_365_rate.Subtract(BirthDate.SelectedDate.Value);
-                // If either date is unset, .Value throws and is swallowed here, leaving dt_by_us
+                DateTime selectedTestDate = TestDate.SelectedDate.Value;
+                ageSpan = selectedTestDate.Subtract(BirthDate.SelectedDate.Value);
+                // If either date is unset, .Value throws and is swallowed here, leaving ageSpan
                 // at zero so the next block takes the "-" branch.
-                dt_new_birth_rate = DateTime.MinValue + dt_by_us;
+                ageAsDate = DateTime.MinValue + ageSpan;
             }
             catch { }
 
@@ -39,13 +39,13 @@ namespace StanfordBinet
             {
                 // Zero or negative spans (test date on or before birth date) show "-" everywhere;
                 // Start_Test relies on that "-" to refuse to continue.
-                if (dt_by_us.TotalDays > 0)
+                if (ageSpan.TotalDays > 0)
                 {
                     // Subtracting one turns the calendar parts of MinValue + span into counts,
                     // since MinValue itself is year 1, month 1, day 1.
-                    int intAgeYear = dt_new_birth_rate.Year - 1;
-                    int intAgeMonth = dt_new_birth_rate.Month - 1;
-                    double intAgedDay = dt_new_birth_rate.Day - 1;
+                    int intAgeYear = ageAsDate.Year - 1;
+                    int intAgeMonth = ageAsDate.Month - 1;
+                    int intAgeDay = ageAsDate.Day - 1;
 
                     // The clamps are defensive; with a positive span the parts are already at
                     // least 1, so none of these go below zero.
@@ -53,8 +53,8 @@ namespace StanfordBinet
                     { intAgeYear = 0; }
                     if (intAgeMonth < 0)
                     { intAgeMonth = 0; }
-                    if (intAgedDay < 0)
-                    { intAgedDay = 0; }
+                    if (intAgeDay < 0)
+                    { intAgeDay = 0; }
 
 
 
@@ -64,7 +64,7 @@ namespace StanfordBinet
 
                     AgeYear.Inlines.Add(intAgeYear.ToString());
                     AgeMonth.Inlines.Add(intAgeMonth.ToString());
-                    AgeDay.Inlines.Add(intAgedDay.ToString());
+                    AgeDay.Inlines.Add(intAgeDay.ToString());
 
 
                     // test date
@@ -198,16 +198,16 @@ namespace StanfordBinet
                 else
                 {
 
-                    int sd = 0;
+                    int routingTotal = 0;
                     try
                     {
                         // A non-numeric entry leaves everything untouched.
-                        sd = Convert.ToInt32(st_total.Text);
+                        routingTotal = Convert.ToInt32(st_total.Text);
                     }
                     catch
                     { return; }
 
-                    if (sd > 36) { MessageBox.Show(this, "من فضلك ادخل القيمة من 0 إلى 36"); return; }
+                    if (routingTotal > 36) { MessageBox.Show(this, "من فضلك ادخل القيمة من 0 إلى 36"); return; }
 
 
 
@@ -226,15 +226,15 @@ namespace StanfordBinet
 
 
                     // The thresholds are cumulative: each higher band keeps the fills of the lower
-                    // bands and moves focus to the next unfilled level. Example: sd = 26 fills
+                    // bands and moves focus to the next unfilled level. Example: 26 fills
                     // level 1 (4 each), levels 2 and 3 (6 each), and focuses m4.
-                    if (sd < 7)
+                    if (routingTotal < 7)
                     {
 
                         bm1.Focus();
                     }
 
-                    if (sd >= 7)
+                    if (routingTotal >= 7)
                     {
                         // Level 1 exists only for bm and za; m and sk start at level 2, so only
                         // these two get the 4-point credit.
@@ -242,19 +242,19 @@ namespace StanfordBinet
                         m2.Focus();
                     }
 
-                    if (sd >= 15)
+                    if (routingTotal >= 15)
                     {
                         m2.Text = sk2.Text = bm2.Text = za2.Text = "6";
                         m3.Focus();
                     }
 
-                    if (sd >= 25)
+                    if (routingTotal >= 25)
                     {
                         m3.Text = sk3.Text = bm3.Text = za3.Text = "6";
                         m4.Focus();
                     }
 
-                    if (sd >= 31)
+                    if (routingTotal >= 31)
                     {
                         m4.Text = sk4.Text = bm4.Text = za4.Text = "6";
                         m5.Focus();
@@ -271,7 +271,7 @@ namespace StanfordBinet
                     // The norm table is a bundled JSON array; each row holds per-subtest raw-score
                     // text (field1..field5), an upper age bound "ageto" and the standard score
                     // "degree".
-                    var degreetotal = (JArray.Parse(StanfordBinet.Properties.Resources.A_None)).ToList();
+                    var normTable = JArray.Parse(Properties.Resources.A_None).ToList();
                     // Age is encoded as years plus tenths for months, e.g. 7 years 4 months
                     // becomes 7.4. Months of 10 or 11 would reach 8.0 or above and are capped at
                     // .9 so the value never crosses into the next year.
@@ -285,14 +285,14 @@ namespace StanfordBinet
                     { return; }
                     try
                     {
-                        double AgeMonththis = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
-                        if(AgeMonththis>=1)
+                        double AgeMonthTenths = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
+                        if(AgeMonthTenths>=1)
                         {
                             AgeFrom += 0.9;
                         }
                         else
                         {
-                            AgeFrom += AgeMonththis;
+                            AgeFrom += AgeMonthTenths;
                         }
 
                     }
@@ -305,7 +305,7 @@ namespace StanfordBinet
                         // Contains is a substring test, so "1" also matches text containing "12";
                         // the table layout is what keeps that from mattering. No match throws and
                         // leaves the degree unchanged.
-                        JToken Degree = degreetotal
+                        JToken Degree = normTable
                   .Where(x => x["field1"].ToString().Contains(st_total.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"])
                 .First();
 
@@ -339,25 +339,25 @@ namespace StanfordBinet
                 // StrToIntDef lets blank or partial entries count without breaking the sum.
                 m_total.Text = (StrToIntDef(m2.Text) + StrToIntDef(m3.Text) + StrToIntDef(m4.Text) + StrToIntDef(m5.Text) + StrToIntDef(m6.Text)).ToString();
                 // The table is reparsed on every keystroke; nothing is cached between calls.
-                var degreetotal = (JArray.Parse(StanfordBinet.Properties.Resources.A_None)).ToList();
+                var normTable = JArray.Parse(Properties.Resources.A_None).ToList();
                 double AgeFrom = Convert.ToDouble((AgeYear.Inlines.FirstInline as Run).Text);
                 try
                 {
-                    double AgeMonththis = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
-                    if (AgeMonththis >= 1)
+                    double AgeMonthTenths = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
+                    if (AgeMonthTenths >= 1)
                     {
                         AgeFrom += 0.9;
                     }
                     else
                     {
-                        AgeFrom += AgeMonththis;
+                        AgeFrom += AgeMonthTenths;
                     }
 
                 }
                 catch { }
                 try
                 {
-                    JToken Degree = degreetotal
+                    JToken Degree = normTable
               .Where(x => x["field2"].ToString().Contains(m_total.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"])
             .First();
 
@@ -384,25 +384,25 @@ namespace StanfordBinet
             {
 
                 bm_total.Text = (StrToIntDef(bm1.Text) + StrToIntDef(bm2.Text) + StrToIntDef(bm3.Text) + StrToIntDef(bm4.Text) + StrToIntDef(bm5.Text) + StrToIntDef(bm6.Text)).ToString();
-                var degreetotal = (JArray.Parse(StanfordBinet.Properties.Resources.A_None)).ToList();
+                var normTable = JArray.Parse(Properties.Resources.A_None).ToList();
                 double AgeFrom = Convert.ToDouble((AgeYear.Inlines.FirstInline as Run).Text);
                 try
                 {
-                    double AgeMonththis = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
-                    if (AgeMonththis >= 1)
+                    double AgeMonthTenths = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
+                    if (AgeMonthTenths >= 1)
                     {
                         AgeFrom += 0.9;
                     }
                     else
                     {
-                        AgeFrom += AgeMonththis;
+                        AgeFrom += AgeMonthTenths;
                     }
 
                 }
                 catch { }
                 try
                 {
-                    JToken Degree = degreetotal
+                    JToken Degree = normTable
               .Where(x => x["field4"].ToString().Contains(bm_total.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"])
             .First();
 
@@ -428,25 +428,25 @@ namespace StanfordBinet
             try
             {
                 za_total.Text = (StrToIntDef(za1.Text) + StrToIntDef(za2.Text) + StrToIntDef(za3.Text) + StrToIntDef(za4.Text) + StrToIntDef(za5.Text) + StrToIntDef(za6.Text)).ToString();
-                var degreetotal = (JArray.Parse(StanfordBinet.Properties.Resources.A_None)).ToList();
+                var normTable = JArray.Parse(Properties.Resources.A_None).ToList();
                 double AgeFrom = Convert.ToDouble((AgeYear.Inlines.FirstInline as Run).Text);
                 try
                 {
-                    double AgeMonththis = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
-                    if (AgeMonththis >= 1)
+                    double AgeMonthTenths = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
+                    if (AgeMonthTenths >= 1)
                     {
                         AgeFrom += 0.9;
                     }
                     else
                     {
-                        AgeFrom += AgeMonththis;
+                        AgeFrom += AgeMonthTenths;
                     }
 
                 }
                 catch { }
                 try
                 {
-                    JToken Degree = degreetotal
+                    JToken Degree = normTable
               .Where(x => x["field5"].ToString().Contains(za_total.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"])
             .First();
 
@@ -471,25 +471,25 @@ namespace StanfordBinet
             {
 
                 sk_total.Text = (StrToIntDef(sk2.Text) + StrToIntDef(sk3.Text) + StrToIntDef(sk4.Text) + StrToIntDef(sk5.Text) + StrToIntDef(sk6.Text)).ToString();
-                var degreetotal = (JArray.Parse(StanfordBinet.Properties.Resources.A_None)).ToList();
+                var normTable = JArray.Parse(Properties.Resources.A_None).ToList();
                 double AgeFrom = Convert.ToDouble((AgeYear.Inlines.FirstInline as Run).Text);
                 try
                 {
-                    double AgeMonththis = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
-                    if (AgeMonththis >= 1)
+                    double AgeMonthTenths = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
+                    if (AgeMonthTenths >= 1)
                     {
                         AgeFrom += 0.9;
                     }
                     else
                     {
-                        AgeFrom += AgeMonththis;
+                        AgeFrom += AgeMonthTenths;
                     }
 
                 }
                 catch { }
                 try
                 {
-                    JToken Degree = degreetotal
+                    JToken Degree = normTable
               .Where(x => x["field3"].ToString().Contains(sk_total.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"])
             .First();
 
@@ -534,16 +534,16 @@ namespace StanfordBinet
                 else
                 {
 
-                    int sd = 0;
+                    int routingTotal = 0;
                     try
                     {
-                        // Unlike the first sheet, a non-numeric entry is not rejected here: sd
+                        // Unlike the first sheet, a non-numeric entry is not rejected here: the total
                         // stays 0 and the sheet is reset and treated as starting at the bottom.
-                        sd = Convert.ToInt32(m_total_2.Text);
+                        routingTotal = Convert.ToInt32(m_total_2.Text);
                     }
                     catch { }
 
-                    if(sd>74) { MessageBox.Show(this, "من فضلك ادخل القيمة من 0 إلى 74"); return; }
+                    if(routingTotal>74) { MessageBox.Show(this, "من فضلك ادخل القيمة من 0 إلى 74"); return; }
 
 
                      sk_total_2.Text = st_total_2.Text = "0";
@@ -556,26 +556,26 @@ namespace StanfordBinet
 
                     // There is no level-1 fill on this sheet, so values from 7 to 17 fill nothing
                     // and leave focus wherever it was.
-                    if (sd < 7)
+                    if (routingTotal < 7)
                     {
                         st2_2.Focus();
                     }
 
                     // Cumulative bands as on the first sheet: 18 fills level 2, 27 adds level 3,
                     // 47 adds level 4, each worth 6 per subtest.
-                    if (sd >= 18)
+                    if (routingTotal >= 18)
                     {
                         st2_2.Text = sk2_2.Text = bm2_2.Text = za2_2.Text = "6";
                         st3_2.Focus();
                     }
 
-                    if (sd >= 27)
+                    if (routingTotal >= 27)
                     {
                         st3_2.Text = sk3_2.Text = bm3_2.Text = za3_2.Text = "6";
                         st4_2.Focus();
                     }
 
-                    if (sd >= 47)
+                    if (routingTotal >= 47)
                     {
                         st4_2.Text = sk4_2.Text = bm4_2.Text = za4_2.Text = "6";
                         st5_2.Focus();
@@ -592,7 +592,7 @@ namespace StanfordBinet
 
                     // Uses resource "A" rather than "A_None", so the two sheets score against
                     // different norm tables with the same row layout.
-                    var degreetotal = (JArray.Parse(StanfordBinet.Properties.Resources.A)).ToList();
+                    var normTable = JArray.Parse(Properties.Resources.A).ToList();
                     double AgeFrom = 0;
                     try
                     {
@@ -602,21 +602,21 @@ namespace StanfordBinet
                     { return; }
                     try
                     {
-                        double AgeMonththis = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
-                        if (AgeMonththis >= 1)
+                        double AgeMonthTenths = Convert.ToDouble((AgeMonth.Inlines.FirstInline as Run).Text) * .1;
+                        if (AgeMonthTenths >= 1)
                         {
                             AgeFrom += 0.9;
                         }
                         else
                         {
-                            AgeFrom += AgeMonththis;
+                            AgeFrom += AgeMonthTenths;
                         }
 
                     }
                     catch { }
                     try
                     {
-                        JToken Degree = degreetotal
+                        JToken Degree = normTable
                   .Where(x =>x["field2"].ToString().Contains(m_total_2.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"])
                 .First();
 
