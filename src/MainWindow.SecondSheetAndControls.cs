@@ -26,7 +26,7 @@ namespace StanfordBinet
             try
             {
                 st_total_2.Text = (StrToIntDef(st2_2.Text) + StrToIntDef(st3_2.Text) + StrToIntDef(st4_2.Text) + StrToIntDef(st5_2.Text) + StrToIntDef(st6_2.Text)).ToString();
-                var collection = JArray.Parse(Properties.Resources.A).ToList();
+                var normTable = JArray.Parse(Properties.Resources.A).ToList();
                 // If the year text is not a number, the outer catch ends the handler after the raw
                 // total is written.
                 double AgeFrom = Convert.ToDouble(((AgeYear.Inlines.FirstInline as Run).Text));
@@ -35,14 +35,14 @@ namespace StanfordBinet
                     // Age is encoded as years plus months times 0.1, with months of 10 or more
                     // capped at .9. For example, 7 years 4 months gives 7.4, and 7 years 11 months
                     // gives 7.9. If the month text does not parse, the whole years are used.
-                    var dob = Convert.ToDouble(((AgeMonth.Inlines.FirstInline as Run).Text)) * 0.1;
-                    if (dob >= 1)
+                    var AgeMonthTenths = Convert.ToDouble(((AgeMonth.Inlines.FirstInline as Run).Text)) * 0.1;
+                    if (AgeMonthTenths >= 1)
                     {
                         AgeFrom += 0.9;
                     }
                     else
                     {
-                        AgeFrom += dob;
+                        AgeFrom += AgeMonthTenths;
                     }
                 }
                 catch { }
@@ -51,7 +51,7 @@ namespace StanfordBinet
                     // The first row in table order whose field1 text contains the total and whose
                     // ageto is above the age supplies the score, so row order in A decides the
                     // result. If no row matches, First throws and the previous scaled score stays.
-                    st_degree_2.Text = collection.Where(x => x["field1"].ToString().Contains(st_total_2.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"]).First().ToString();
+                    st_degree_2.Text = normTable.Where(x => x["field1"].ToString().Contains(st_total_2.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"]).First().ToString();
                     // This throws while any of the five scaled-score boxes is empty or
                     // non-numeric, so the part total only updates once all five have a value.
                     total_degree_2.Text = (Convert.ToInt32(st_degree_2.Text) + Convert.ToInt32(m_degree_2.Text) + Convert.ToInt32(bm_degree_2.Text) + Convert.ToInt32(za_degree_2.Text) + Convert.ToInt32(sk_degree_2.Text)).ToString();
@@ -69,24 +69,24 @@ namespace StanfordBinet
             try
             {
                 sk_total_2.Text = (StrToIntDef(sk2_2.Text) + StrToIntDef(sk3_2.Text) + StrToIntDef(sk4_2.Text) + StrToIntDef(sk5_2.Text) + StrToIntDef(sk6_2.Text)).ToString();
-                var collection = JArray.Parse(Properties.Resources.A).ToList();
+                var normTable = JArray.Parse(Properties.Resources.A).ToList();
                 double AgeFrom = Convert.ToDouble(((AgeYear.Inlines.FirstInline as Run).Text));
                 try
                 {
-                    var dob = Convert.ToDouble(((AgeMonth.Inlines.FirstInline as Run).Text)) * 0.1;
-                    if (dob >= 1)
+                    var AgeMonthTenths = Convert.ToDouble(((AgeMonth.Inlines.FirstInline as Run).Text)) * 0.1;
+                    if (AgeMonthTenths >= 1)
                     {
                         AgeFrom += 0.9;
                     }
                     else
                     {
-                        AgeFrom += dob;
+                        AgeFrom += AgeMonthTenths;
                     }
                 }
                 catch { }
                 try
                 {
-                    sk_degree_2.Text = collection.Where(x => x["field3"].ToString().Contains(sk_total_2.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"]).First().ToString();
+                    sk_degree_2.Text = normTable.Where(x => x["field3"].ToString().Contains(sk_total_2.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"]).First().ToString();
                     total_degree_2.Text = (Convert.ToInt32(st_degree_2.Text) + Convert.ToInt32(m_degree_2.Text) + Convert.ToInt32(bm_degree_2.Text) + Convert.ToInt32(za_degree_2.Text) + Convert.ToInt32(sk_degree_2.Text)).ToString();
                 }
                 catch { }
@@ -104,12 +104,11 @@ namespace StanfordBinet
             {
                 foreach (object rawChild in LogicalTreeHelper.GetChildren(depObj))
                 {
-                    if (rawChild is DependencyObject)
+                    if (rawChild is DependencyObject child)
                     {
-                        DependencyObject child = (DependencyObject)rawChild;
-                        if (child is T)
+                        if (child is T match)
                         {
-                            yield return (T)child;
+                            yield return match;
                         }
 
                         foreach (T childOfChild in FindLogicalChildren<T>(child))
@@ -133,19 +132,19 @@ namespace StanfordBinet
                 textBox.IsEnabled = false;
             }
 
-            foreach (DatePicker textBox in FindLogicalChildren<DatePicker>(Tab1))
+            foreach (DatePicker datePicker in FindLogicalChildren<DatePicker>(Tab1))
             {
-                textBox.IsEnabled = false;
+                datePicker.IsEnabled = false;
             }
 
-            foreach (ComboBox textBox in FindLogicalChildren<ComboBox>(Tab1))
+            foreach (ComboBox comboBox in FindLogicalChildren<ComboBox>(Tab1))
             {
-                textBox.IsEnabled = false;
+                comboBox.IsEnabled = false;
             }
 
-            foreach (Button textBox in FindLogicalChildren<Button>(Tab1))
+            foreach (Button button in FindLogicalChildren<Button>(Tab1))
             {
-                textBox.IsEnabled = false;
+                button.IsEnabled = false;
             }
 
             foreach (TextBox textBox in FindLogicalChildren<TextBox>(Tab2))
@@ -153,9 +152,9 @@ namespace StanfordBinet
                 textBox.IsEnabled = false;
             }
 
-            foreach (RichTextBox textBox in FindLogicalChildren<RichTextBox>(Tab2))
+            foreach (RichTextBox richTextBox in FindLogicalChildren<RichTextBox>(Tab2))
             {
-                textBox.IsEnabled = false;
+                richTextBox.IsEnabled = false;
             }
         }
         private void EnableAllControls()
@@ -165,19 +164,19 @@ namespace StanfordBinet
                 textBox.IsEnabled = true;
             }
 
-            foreach (DatePicker textBox in FindLogicalChildren<DatePicker>(Tab1))
+            foreach (DatePicker datePicker in FindLogicalChildren<DatePicker>(Tab1))
             {
-                textBox.IsEnabled = true;
+                datePicker.IsEnabled = true;
             }
 
-            foreach (ComboBox textBox in FindLogicalChildren<ComboBox>(Tab1))
+            foreach (ComboBox comboBox in FindLogicalChildren<ComboBox>(Tab1))
             {
-                textBox.IsEnabled = true;
+                comboBox.IsEnabled = true;
             }
 
-            foreach (Button textBox in FindLogicalChildren<Button>(Tab1))
+            foreach (Button button in FindLogicalChildren<Button>(Tab1))
             {
-                textBox.IsEnabled = true;
+                button.IsEnabled = true;
             }
 
             foreach (TextBox textBox in FindLogicalChildren<TextBox>(Tab2))
@@ -185,9 +184,9 @@ namespace StanfordBinet
                 textBox.IsEnabled = true;
             }
 
-            foreach (RichTextBox textBox in FindLogicalChildren<RichTextBox>(Tab2))
+            foreach (RichTextBox richTextBox in FindLogicalChildren<RichTextBox>(Tab2))
             {
-                textBox.IsEnabled = true;
+                richTextBox.IsEnabled = true;
             }
         }
 
@@ -203,24 +202,24 @@ namespace StanfordBinet
             try
             {
                 bm_total_2.Text = (StrToIntDef(bm2_2.Text) + StrToIntDef(bm3_2.Text) + StrToIntDef(bm4_2.Text) + StrToIntDef(bm5_2.Text) + StrToIntDef(bm6_2.Text)).ToString();
-                var collection = JArray.Parse(Properties.Resources.A).ToList();
+                var normTable = JArray.Parse(Properties.Resources.A).ToList();
                 double AgeFrom = Convert.ToDouble(((AgeYear.Inlines.FirstInline as Run).Text));
                 try
                 {
-                    var dob = Convert.ToDouble(((AgeMonth.Inlines.FirstInline as Run).Text)) * 0.1;
-                    if (dob >= 1)
+                    var AgeMonthTenths = Convert.ToDouble(((AgeMonth.Inlines.FirstInline as Run).Text)) * 0.1;
+                    if (AgeMonthTenths >= 1)
                     {
                         AgeFrom += 0.9;
                     }
                     else
                     {
-                        AgeFrom += dob;
+                        AgeFrom += AgeMonthTenths;
                     }
                 }
                 catch { }
                 try
                 {
-                    bm_degree_2.Text = collection.Where(x => x["field4"].ToString().Contains(bm_total_2.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"]).First().ToString();
+                    bm_degree_2.Text = normTable.Where(x => x["field4"].ToString().Contains(bm_total_2.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"]).First().ToString();
                     total_degree_2.Text = (Convert.ToInt32(st_degree_2.Text) + Convert.ToInt32(m_degree_2.Text) + Convert.ToInt32(bm_degree_2.Text) + Convert.ToInt32(za_degree_2.Text) + Convert.ToInt32(sk_degree_2.Text)).ToString();
                 }
                 catch { }
@@ -236,24 +235,24 @@ namespace StanfordBinet
             try
             {
                 za_total_2.Text = (StrToIntDef(za2_2.Text) + StrToIntDef(za3_2.Text) + StrToIntDef(za4_2.Text) + StrToIntDef(za5_2.Text) + StrToIntDef(za6_2.Text)).ToString();
-                var collection = JArray.Parse(Properties.Resources.A).ToList();
+                var normTable = JArray.Parse(Properties.Resources.A).ToList();
                 double AgeFrom = Convert.ToDouble(((AgeYear.Inlines.FirstInline as Run).Text));
                 try
                 {
-                    var dob = Convert.ToDouble(((AgeMonth.Inlines.FirstInline as Run).Text)) * 0.1;
-                    if (dob >= 1)
+                    var AgeMonthTenths = Convert.ToDouble(((AgeMonth.Inlines.FirstInline as Run).Text)) * 0.1;
+                    if (AgeMonthTenths >= 1)
                     {
                         AgeFrom += 0.9;
                     }
                     else
                     {
-                        AgeFrom += dob;
+                        AgeFrom += AgeMonthTenths;
                     }
                 }
                 catch { }
                 try
                 {
-                    za_degree_2.Text = collection.Where(x => x["field5"].ToString().Contains(za_total_2.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"]).First().ToString();
+                    za_degree_2.Text = normTable.Where(x => x["field5"].ToString().Contains(za_total_2.Text) && (double)x["ageto"] > AgeFrom).Select(x => x["degree"]).First().ToString();
                     total_degree_2.Text = (Convert.ToInt32(st_degree_2.Text) + Convert.ToInt32(m_degree_2.Text) + Convert.ToInt32(bm_degree_2.Text) + Convert.ToInt32(za_degree_2.Text) + Convert.ToInt32(sk_degree_2.Text)).ToString();
                 }
                 catch { }
@@ -278,14 +277,14 @@ namespace StanfordBinet
             string total = total_degree3.Text = total_degree.Text;
             // Nothing in this handler catches a failed lookup, so a total with no row equal to
             // it, an empty one included, clears the outputs instead of throwing.
-            var collection = JArray.Parse(Properties.Resources.B_None).ToList();
-            total_degree3_percent.Text = collection.Where(x => x["total"].ToString() == total).Select(x => x["percent"]).FirstOrDefault()?.ToString();
-            total_degree3_rm.Text = collection.Where(x => x["total"].ToString() == total).Select(x => x["rm"]).FirstOrDefault()?.ToString();
+            var normTable = JArray.Parse(Properties.Resources.B_None).ToList();
+            total_degree3_percent.Text = normTable.Where(x => x["total"].ToString() == total).Select(x => x["percent"]).FirstOrDefault()?.ToString();
+            total_degree3_rm.Text = normTable.Where(x => x["total"].ToString() == total).Select(x => x["rm"]).FirstOrDefault()?.ToString();
             // The Tag of the selected Trust item names the interval column, whose value holds
             // "lower,upper". For example, "95,105" gives 95 here and 105 in the next line. A value
             // without a comma puts the same number in both.
-            total_degree3_from.Content = collection.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(new char[] { ',' }).First();
-            total_degree3_to.Content = collection.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(new char[] { ',' }).Last();
+            total_degree3_from.Content = normTable.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(new char[] { ',' }).First();
+            total_degree3_to.Content = normTable.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(new char[] { ',' }).Last();
 
 
 
