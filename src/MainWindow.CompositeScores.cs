@@ -41,79 +41,79 @@ namespace StanfordBinet
                 // The chained assignment shows the first part total and keeps it as the key for
                 // the B_None table.
                 var total = total_degree3.Text = total_degree.Text;
-                var test = JArray.Parse(Properties.Resources.B_None).ToList();
+                var normTable = JArray.Parse(Properties.Resources.B_None).ToList();
                 // The lookup takes the row whose "total" text equals the score. A score with no
                 // such row, an empty one included, clears the outputs instead of throwing.
-                total_degree3_percent.Text = test.Where(x => x["total"].ToString() == total).Select(x => x["percent"]).FirstOrDefault()?.ToString();
-                total_degree3_rm.Text = test.Where(x => x["total"].ToString() == total).Select(x => x["rm"]).FirstOrDefault()?.ToString();
+                total_degree3_percent.Text = normTable.Where(x => x["total"].ToString() == total).Select(x => x["percent"]).FirstOrDefault()?.ToString();
+                total_degree3_rm.Text = normTable.Where(x => x["total"].ToString() == total).Select(x => x["rm"]).FirstOrDefault()?.ToString();
                 // The Tag of the selected confidence-level item names the JSON column to read.
                 // That column holds a "from,to" string, so First() after Split gives the lower
                 // bound and Last() the upper. A value with no comma puts the same number in both
                 // labels.
-                total_degree3_from.Content = test.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
-                total_degree3_to.Content = test.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
+                total_degree3_from.Content = normTable.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
+                total_degree3_to.Content = normTable.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
 
                 // The second part total is looked up in table B, not B_None, so each part has its
                 // own norms.
                 total = total_degree3_2.Text = total_degree_2.Text;
-                test = JArray.Parse(Properties.Resources.B).ToList();
-                total_degree3_2_percent.Text = test.Where(x => x["total"].ToString() == total).Select(x => x["percent"]).FirstOrDefault()?.ToString();
-                total_degree3_2_rm.Text = test.Where(x => x["total"].ToString() == total).Select(x => x["rm"]).FirstOrDefault()?.ToString();
-                total_degree3_2_from.Content = test.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
-                total_degree3_2_to.Content = test.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
+                normTable = JArray.Parse(Properties.Resources.B).ToList();
+                total_degree3_2_percent.Text = normTable.Where(x => x["total"].ToString() == total).Select(x => x["percent"]).FirstOrDefault()?.ToString();
+                total_degree3_2_rm.Text = normTable.Where(x => x["total"].ToString() == total).Select(x => x["rm"]).FirstOrDefault()?.ToString();
+                total_degree3_2_from.Content = normTable.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
+                total_degree3_2_to.Content = normTable.Where(x => x["total"].ToString() == total).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
                 // The combined total is the sum of the two copied part totals, for example 40 + 35
                 // = 75. It is then looked up in table C.
                 total_degrees3.Text = (StrToIntDef(total_degree3.Text) + StrToIntDef(total_degree3_2.Text)).ToString();
 
-                test = JArray.Parse(Properties.Resources.C).ToList();
-                total_degrees3_percent.Text = test.Where(x => x["total"].ToString() == total_degrees3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
-                total_degrees3_rm.Text = test.Where(x => x["total"].ToString() == total_degrees3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
-                total_degrees3_from.Content = test.Where(x => x["total"].ToString() == total_degrees3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
-                total_degrees3_to.Content = test.Where(x => x["total"].ToString() == total_degrees3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
+                normTable = JArray.Parse(Properties.Resources.C).ToList();
+                total_degrees3_percent.Text = normTable.Where(x => x["total"].ToString() == total_degrees3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
+                total_degrees3_rm.Text = normTable.Where(x => x["total"].ToString() == total_degrees3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
+                total_degrees3_from.Content = normTable.Where(x => x["total"].ToString() == total_degrees3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
+                total_degrees3_to.Content = normTable.Where(x => x["total"].ToString() == total_degrees3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
 
                 // Each subtest has its own table, in this order: st uses D1, m uses D2, sk uses
                 // D3, bm uses D4 and za uses D5.
-                var test2 = JArray.Parse(Properties.Resources.D1).ToList();
-                st_total_3_percent.Text = test2.Where(x => x["total"].ToString() == st_total_3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
-                st_total_3_rm.Text = test2.Where(x => x["total"].ToString() == st_total_3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
-                st_total_3_from.Content = test2.Where(x => x["total"].ToString() == st_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
-                st_total_3_to.Content = test2.Where(x => x["total"].ToString() == st_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
+                normTable = JArray.Parse(Properties.Resources.D1).ToList();
+                st_total_3_percent.Text = normTable.Where(x => x["total"].ToString() == st_total_3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
+                st_total_3_rm.Text = normTable.Where(x => x["total"].ToString() == st_total_3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
+                st_total_3_from.Content = normTable.Where(x => x["total"].ToString() == st_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
+                st_total_3_to.Content = normTable.Where(x => x["total"].ToString() == st_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
 
-                test2 = JArray.Parse(Properties.Resources.D2).ToList();
-                m_total_3_percent.Text = test2.Where(x => x["total"].ToString() == m_total_3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
-                m_total_3_rm.Text = test2.Where(x => x["total"].ToString() == m_total_3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
-                m_total_3_from.Content = test2.Where(x => x["total"].ToString() == m_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
-                m_total_3_to.Content = test2.Where(x => x["total"].ToString() == m_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
+                normTable = JArray.Parse(Properties.Resources.D2).ToList();
+                m_total_3_percent.Text = normTable.Where(x => x["total"].ToString() == m_total_3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
+                m_total_3_rm.Text = normTable.Where(x => x["total"].ToString() == m_total_3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
+                m_total_3_from.Content = normTable.Where(x => x["total"].ToString() == m_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
+                m_total_3_to.Content = normTable.Where(x => x["total"].ToString() == m_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
 
-                test2 = JArray.Parse(Properties.Resources.D3).ToList();
-                sk_total_3_percent.Text = test2.Where(x => x["total"].ToString() == sk_total_3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
-                sk_total_3_rm.Text = test2.Where(x => x["total"].ToString() == sk_total_3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
-                sk_total_3_from.Content = test2.Where(x => x["total"].ToString() == sk_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
-                sk_total_3_to.Content = test2.Where(x => x["total"].ToString() == sk_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
+                normTable = JArray.Parse(Properties.Resources.D3).ToList();
+                sk_total_3_percent.Text = normTable.Where(x => x["total"].ToString() == sk_total_3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
+                sk_total_3_rm.Text = normTable.Where(x => x["total"].ToString() == sk_total_3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
+                sk_total_3_from.Content = normTable.Where(x => x["total"].ToString() == sk_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
+                sk_total_3_to.Content = normTable.Where(x => x["total"].ToString() == sk_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
 
-                test2 = JArray.Parse(Properties.Resources.D4).ToList();
-                bm_total_3_percent.Text = test2.Where(x => x["total"].ToString() == bm_total_3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
-                bm_total_3_rm.Text = test2.Where(x => x["total"].ToString() == bm_total_3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
-                bm_total_3_from.Content = test2.Where(x => x["total"].ToString() == bm_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
-                bm_total_3_to.Content = test2.Where(x => x["total"].ToString() == bm_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
+                normTable = JArray.Parse(Properties.Resources.D4).ToList();
+                bm_total_3_percent.Text = normTable.Where(x => x["total"].ToString() == bm_total_3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
+                bm_total_3_rm.Text = normTable.Where(x => x["total"].ToString() == bm_total_3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
+                bm_total_3_from.Content = normTable.Where(x => x["total"].ToString() == bm_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
+                bm_total_3_to.Content = normTable.Where(x => x["total"].ToString() == bm_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
 
-                test2 = JArray.Parse(Properties.Resources.D5).ToList();
-                za_total_3_percent.Text = test2.Where(x => x["total"].ToString() == za_total_3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
-                za_total_3_rm.Text = test2.Where(x => x["total"].ToString() == za_total_3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
-                za_total_3_from.Content = test2.Where(x => x["total"].ToString() == za_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
-                za_total_3_to.Content = test2.Where(x => x["total"].ToString() == za_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
+                normTable = JArray.Parse(Properties.Resources.D5).ToList();
+                za_total_3_percent.Text = normTable.Where(x => x["total"].ToString() == za_total_3.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
+                za_total_3_rm.Text = normTable.Where(x => x["total"].ToString() == za_total_3.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
+                za_total_3_from.Content = normTable.Where(x => x["total"].ToString() == za_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
+                za_total_3_to.Content = normTable.Where(x => x["total"].ToString() == za_total_3.Text).Select(x => x[(Trust.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
 
-                test2 = JArray.Parse(Properties.Resources.DA).ToList();
+                normTable = JArray.Parse(Properties.Resources.DA).ToList();
                 // DA_Total can be null during loading, just as st_total_3 can above. Parsing the
                 // DA table before this check costs a parse but changes no field.
                 if (DA_Total == null) return;
                 DA_Total.Text = (StrToIntDef(st_degree.Text) + StrToIntDef(m_degree_2.Text)).ToString();
-                DA_Percent.Text = test2.Where(x => x["total"].ToString() == DA_Total.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
-                DA_rm.Text = test2.Where(x => x["total"].ToString() == DA_Total.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
+                DA_Percent.Text = normTable.Where(x => x["total"].ToString() == DA_Total.Text).Select(x => x["percent"]).FirstOrDefault()?.ToString();
+                DA_rm.Text = normTable.Where(x => x["total"].ToString() == DA_Total.Text).Select(x => x["rm"]).FirstOrDefault()?.ToString();
                 // The DA band reads its column from Trust2, not Trust, so it follows its own
                 // confidence-level selector.
-                DA_from.Content = test2.Where(x => x["total"].ToString() == DA_Total.Text).Select(x => x[(Trust2.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
-                DA_to.Content = test2.Where(x => x["total"].ToString() == DA_Total.Text).Select(x => x[(Trust2.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
+                DA_from.Content = normTable.Where(x => x["total"].ToString() == DA_Total.Text).Select(x => x[(Trust2.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').First();
+                DA_to.Content = normTable.Where(x => x["total"].ToString() == DA_Total.Text).Select(x => x[(Trust2.SelectedItem as ComboBoxItem).Tag.ToString()]).FirstOrDefault()?.ToObject<string>().Split(',').Last();
 
 
             }
