@@ -272,11 +272,11 @@ namespace StanfordBinet
         }
 
         /// <summary>
-        /// Closes form2 once the main window has finished loading.
+        /// Closes the splash window once the main window has finished loading.
         /// </summary>
         private void Mainwindow_Loaded(object sender, RoutedEventArgs e)
         {
-            this.form2.Close();
+            splashWindow.Close();
         }
 
         private void CheckBox_Checked(object sender, RoutedEventArgs e)

@@ -19,7 +19,7 @@ namespace StanfordBinet
 {
     public partial class MainWindow : Window
     {
-        Window form2 = new Window { Background = new ImageBrush(new BitmapImage(new Uri("pack://application:,,,/StanfordBinet;component/Resources/binetlogo.jpg"))) { Stretch = Stretch.Fill }, WindowStartupLocation = WindowStartupLocation.CenterScreen, WindowStyle = WindowStyle.None, BorderThickness = new Thickness(0), ShowInTaskbar = false, IsEnabled = false, ResizeMode = ResizeMode.NoResize };
+        Window splashWindow = new Window { Background = new ImageBrush(new BitmapImage(new Uri("pack://application:,,,/StanfordBinet;component/Resources/binetlogo.jpg"))) { Stretch = Stretch.Fill }, WindowStartupLocation = WindowStartupLocation.CenterScreen, WindowStyle = WindowStyle.None, BorderThickness = new Thickness(0), ShowInTaskbar = false, IsEnabled = false, ResizeMode = ResizeMode.NoResize };
         App app = Application.Current as App;
 
         public int ID = 0;
@@ -55,7 +55,7 @@ namespace StanfordBinet
 
         public MainWindow()
         {
-            form2.Show();
+            splashWindow.Show();
             ServicePointManager.Expect100Continue = true;
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 
@@ -150,35 +150,34 @@ namespace StanfordBinet
 
         public void Write_Report()
         {
-            string path = AppDomain.CurrentDomain.BaseDirectory + "Resources/Report.htm";
-            string path2 = Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)+"\\StanfordBinet").FullName + "\\Report_Generated.html";
+            string templatePath = AppDomain.CurrentDomain.BaseDirectory + "Resources/Report.htm";
+            string reportPath = Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData)+"\\StanfordBinet").FullName + "\\Report_Generated.html";
             try
             {
-                string tt2 = File.ReadAllText(path);
-                File.WriteAllText(path2, tt2);
+                File.WriteAllText(reportPath, File.ReadAllText(templatePath));
             }
             catch { }
-            string total_degree3_rm, total_degree3_rm_1, total_degree3_rm_2, total_degree3_rm_3, total_degree3_rm_4, total_degree3_rm_5, total_degree3_rm_6, total_degree3_rm_7;
+            string rm1, rm2, rm3, rm4, rm5, rm6, rm7, rm8;
   
            
-            total_degree3_rm = this.mExaminee.Examinee_total_degrees3_rm;
-            total_degree3_rm_1 = this.mExaminee.Examinee_total_degree3_rm;
-            total_degree3_rm_2 = this.mExaminee.Examinee_total_degree3_rm_2;
-            total_degree3_rm_3 = this.mExaminee.Examinee_st_total_3_rm;
-            total_degree3_rm_4 = this.mExaminee.Examinee_m_total_3_rm;
-            total_degree3_rm_5 = this.mExaminee.Examinee_sk_total_3_rm;
-            total_degree3_rm_6 = this.mExaminee.Examinee_bm_total_3_rm;
-            total_degree3_rm_7 = this.mExaminee.Examinee_za_total_3_rm;
+            rm1 = mExaminee.Examinee_total_degrees3_rm;
+            rm2 = mExaminee.Examinee_total_degree3_rm;
+            rm3 = mExaminee.Examinee_total_degree3_rm_2;
+            rm4 = mExaminee.Examinee_st_total_3_rm;
+            rm5 = mExaminee.Examinee_m_total_3_rm;
+            rm6 = mExaminee.Examinee_sk_total_3_rm;
+            rm7 = mExaminee.Examinee_bm_total_3_rm;
+            rm8 = mExaminee.Examinee_za_total_3_rm;
             try
             {
                 if (mExaminee.Examinee_total_degrees3_rm.Contains('<') ||
                     mExaminee.Examinee_total_degrees3_rm.Contains('>'))
                 {
-                    total_degree3_rm = mExaminee.Examinee_total_degrees3_rm.Trim(new char[] { '<', '>' });
+                    rm1 = mExaminee.Examinee_total_degrees3_rm.Trim(new char[] { '<', '>' });
                 }
                 else
                 {
-                    total_degree3_rm = (Convert.ToInt32(mExaminee.Examinee_total_degrees3_rm) - 1).ToString();
+                    rm1 = (Convert.ToInt32(mExaminee.Examinee_total_degrees3_rm) - 1).ToString();
                 }
 
             }
@@ -194,11 +193,11 @@ namespace StanfordBinet
                 if (mExaminee.Examinee_total_degree3_rm.Contains('<') ||
                     mExaminee.Examinee_total_degree3_rm.Contains('>'))
                 {
-                    total_degree3_rm_1 = mExaminee.Examinee_total_degree3_rm.Trim(new char[] { '<', '>' });
+                    rm2 = mExaminee.Examinee_total_degree3_rm.Trim(new char[] { '<', '>' });
                 }
                 else
                 {
-                    total_degree3_rm_1 = (Convert.ToInt32(mExaminee.Examinee_total_degree3_rm) - 1).ToString();
+                    rm2 = (Convert.ToInt32(mExaminee.Examinee_total_degree3_rm) - 1).ToString();
                 }
 
             }
@@ -211,11 +210,11 @@ namespace StanfordBinet
                 if (mExaminee.Examinee_total_degree3_rm_2.Contains('<') ||
                     mExaminee.Examinee_total_degree3_rm_2.Contains('>'))
                 {
-                    total_degree3_rm_2 = mExaminee.Examinee_total_degree3_rm_2.Trim(new char[] { '<', '>' });
+                    rm3 = mExaminee.Examinee_total_degree3_rm_2.Trim(new char[] { '<', '>' });
                 }
                 else
                 {
-                    total_degree3_rm_2 = (Convert.ToInt32(mExaminee.Examinee_total_degree3_rm_2) - 1).ToString();
+                    rm3 = (Convert.ToInt32(mExaminee.Examinee_total_degree3_rm_2) - 1).ToString();
                 }
 
             }
@@ -230,11 +229,11 @@ namespace StanfordBinet
                 if (mExaminee.Examinee_st_total_3_rm.Contains('<') ||
                     mExaminee.Examinee_st_total_3_rm.Contains('>'))
                 {
-                    total_degree3_rm_3 = mExaminee.Examinee_st_total_3_rm.Trim(new char[] { '<', '>' });
+                    rm4 = mExaminee.Examinee_st_total_3_rm.Trim(new char[] { '<', '>' });
                 }
                 else
                 {
-                    total_degree3_rm_3 = (Convert.ToInt32(mExaminee.Examinee_st_total_3_rm) - 1).ToString();
+                    rm4 = (Convert.ToInt32(mExaminee.Examinee_st_total_3_rm) - 1).ToString();
                 }
 
             }
@@ -247,11 +246,11 @@ namespace StanfordBinet
                 if (mExaminee.Examinee_m_total_3_rm.Contains('<') ||
                     mExaminee.Examinee_m_total_3_rm.Contains('>'))
                 {
-                    total_degree3_rm_4 = mExaminee.Examinee_m_total_3_rm.Trim(new char[] { '<', '>' });
+                    rm5 = mExaminee.Examinee_m_total_3_rm.Trim(new char[] { '<', '>' });
                 }
                 else
                 {
-                    total_degree3_rm_4 = (Convert.ToInt32(mExaminee.Examinee_m_total_3_rm) - 1).ToString();
+                    rm5 = (Convert.ToInt32(mExaminee.Examinee_m_total_3_rm) - 1).ToString();
                 }
 
             }
@@ -264,11 +263,11 @@ namespace StanfordBinet
                 if (mExaminee.Examinee_sk_total_3_rm.Contains('<') ||
                     mExaminee.Examinee_sk_total_3_rm.Contains('>'))
                 {
-                    total_degree3_rm_5 = mExaminee.Examinee_sk_total_3_rm.Trim(new char[] { '<', '>' });
+                    rm6 = mExaminee.Examinee_sk_total_3_rm.Trim(new char[] { '<', '>' });
                 }
                 else
                 {
-                    total_degree3_rm_5 = (Convert.ToInt32(mExaminee.Examinee_sk_total_3_rm) - 1).ToString();
+                    rm6 = (Convert.ToInt32(mExaminee.Examinee_sk_total_3_rm) - 1).ToString();
                 }
 
             }
@@ -281,11 +280,11 @@ namespace StanfordBinet
                 if (mExaminee.Examinee_bm_total_3_rm.Contains('<') ||
                     mExaminee.Examinee_bm_total_3_rm.Contains('>'))
                 {
-                    total_degree3_rm_6 = mExaminee.Examinee_bm_total_3_rm.Trim(new char[] { '<', '>' });
+                    rm7 = mExaminee.Examinee_bm_total_3_rm.Trim(new char[] { '<', '>' });
                 }
                 else
                 {
-                    total_degree3_rm_6 = (Convert.ToInt32(mExaminee.Examinee_bm_total_3_rm) - 1).ToString();
+                    rm7 = (Convert.ToInt32(mExaminee.Examinee_bm_total_3_rm) - 1).ToString();
                 }
 
             }
@@ -298,11 +297,11 @@ namespace StanfordBinet
                 if (mExaminee.Examinee_za_total_3_rm.Contains('<') ||
                     mExaminee.Examinee_za_total_3_rm.Contains('>'))
                 {
-                    total_degree3_rm_7 = mExaminee.Examinee_za_total_3_rm.Trim(new char[] { '<', '>' });
+                    rm8 = mExaminee.Examinee_za_total_3_rm.Trim(new char[] { '<', '>' });
                 }
                 else
                 {
-                    total_degree3_rm_7 = (Convert.ToInt32(mExaminee.Examinee_za_total_3_rm) - 1).ToString();
+                    rm8 = (Convert.ToInt32(mExaminee.Examinee_za_total_3_rm) - 1).ToString();
                 }
 
             }
@@ -310,7 +309,7 @@ namespace StanfordBinet
             {
 
             }
-            string test = File.ReadAllText(path2).
+            string report = File.ReadAllText(reportPath).
                 Replace("{examiner_name}", mExaminee.Examiner_Name).
                 Replace("{examinee_name}", mExaminee.Examinee_Name).
                 Replace("{examiner_relative}", mExaminee.Examinee_Relative).
@@ -441,22 +440,22 @@ namespace StanfordBinet
                 Replace("{Examinee_za_total_3_from}", mExaminee.Examinee_za_total_3_from).
                 Replace("{Examinee_za_total_3_to}", mExaminee.Examinee_za_total_3_to).
 
-                Replace("{rm1}", total_degree3_rm).
-Replace("{rm2}", total_degree3_rm_1).
-Replace("{rm3}", total_degree3_rm_2).
-Replace("{rm4}", total_degree3_rm_3).
-Replace("{rm5}", total_degree3_rm_4).
-Replace("{rm6}", total_degree3_rm_5).
-Replace("{rm7}", total_degree3_rm_6).
-Replace("{rm8}", total_degree3_rm_7).
+                Replace("{rm1}", rm1).
+Replace("{rm2}", rm2).
+Replace("{rm3}", rm3).
+Replace("{rm4}", rm4).
+Replace("{rm5}", rm5).
+Replace("{rm6}", rm6).
+Replace("{rm7}", rm7).
+Replace("{rm8}", rm8).
 
 
 
 
 Replace("{trust}", Trust.Text);
-            File.WriteAllText(path2, test);
+            File.WriteAllText(reportPath, report);
 
-            MyBrowser.Navigate(new Uri(path2));
+            MyBrowser.Navigate(new Uri(reportPath));
 
 
 
