@@ -29,10 +29,10 @@ namespace StanfordBinet
             if (MainTabControl.SelectedIndex == 3)
             {
                 ExamineesToDelete = new List<string>();
-                string Appfolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\StanfordBinet Data\";
+                string dataFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\StanfordBinet Data\";
                 try
                 {
-                    IEnumerable<string> FilesList = Directory.EnumerateFiles(Appfolder, "*", SearchOption.AllDirectories).Select(Path.GetFileName);
+                    IEnumerable<string> FilesList = Directory.EnumerateFiles(dataFolder, "*", SearchOption.AllDirectories).Select(Path.GetFileName);
                     Examinees = new ObservableCollection<Examinee>();
                     foreach (string file in FilesList)
                     {
@@ -43,9 +43,8 @@ namespace StanfordBinet
                                 // A file name such as "12.bin" yields ID 12. Names with no numeric
                                 // prefix throw and are skipped by the empty catch, as are
                                 // unreadable files.
-                                int i = Convert.ToInt32(file.Split(new string[] { @".bin" }, StringSplitOptions.None)[0]);
-                                Examinee examinee = BinarySerialization.ReadFromBinaryFile<Examinee>(Appfolder + i.ToString() + @".bin");
-                                Examinees.Add(examinee);
+                                int recordId = Convert.ToInt32(file.Split(new string[] { @".bin" }, StringSplitOptions.None)[0]);
+                                Examinees.Add(BinarySerialization.ReadFromBinaryFile<Examinee>(dataFolder + recordId + @".bin"));
                             }
                             catch { }
                         }
@@ -281,20 +280,20 @@ namespace StanfordBinet
 
         private void CheckBox_Checked(object sender, RoutedEventArgs e)
         {
-            string Appfolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\StanfordBinet Data\";
+            string dataFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\StanfordBinet Data\";
             CheckBox checkBox = sender as CheckBox;
             // The full path is built the same way in Unchecked so that Remove matches the exact
             // string added here.
-            ExamineesToDelete.Add(Appfolder + checkBox.Tag.ToString() + ".bin");
+            ExamineesToDelete.Add(dataFolder + checkBox.Tag.ToString() + ".bin");
             deletebtn.IsEnabled = true;
             Delete_Check();
         }
 
         private void CheckBox_Unchecked(object sender, RoutedEventArgs e)
         {
-            string Appfolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\StanfordBinet Data\";
+            string dataFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\StanfordBinet Data\";
             CheckBox checkBox = sender as CheckBox;
-            ExamineesToDelete.Remove(Appfolder + checkBox.Tag.ToString() + ".bin");
+            ExamineesToDelete.Remove(dataFolder + checkBox.Tag.ToString() + ".bin");
             Delete_Check();
         }
 
@@ -385,22 +384,22 @@ namespace StanfordBinet
                 // The WebBrowser document is accessed through dynamic, so member names are
                 // resolved at run time and any failure ends up in the catch, which says so.
                 dynamic doc = MyBrowser.Document;
-                string startupPath = doc.documentElement.InnerHtml;
-                Microsoft.Win32.SaveFileDialog saveFileDialog1 = new Microsoft.Win32.SaveFileDialog();
+                string reportHtml = doc.documentElement.InnerHtml;
+                Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
 
-                saveFileDialog1.Filter = "Word File (*.doc)|*.doc";
+                saveFileDialog.Filter = "Word File (*.doc)|*.doc";
 
 
-                if (saveFileDialog1.ShowDialog() == true)
+                if (saveFileDialog.ShowDialog() == true)
                 {
                     // The page's inner HTML text is written as is into a file with the .doc
                     // extension.
-                    File.WriteAllText(saveFileDialog1.FileName, startupPath);
+                    File.WriteAllText(saveFileDialog.FileName, reportHtml);
                     if (MessageBox.Show("تم حفظ التقرير بنجاح هل ترغب في فتح الملف؟", "", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                     {
                         // Opens the saved file with whatever application the shell associates with
                         // .doc.
-                        System.Diagnostics.Process.Start(saveFileDialog1.FileName);
+                        System.Diagnostics.Process.Start(saveFileDialog.FileName);
                     }
                 }
             }

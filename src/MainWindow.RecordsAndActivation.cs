@@ -241,13 +241,10 @@ namespace StanfordBinet
                 box.Clear();
             }
             
-            foreach (RichTextBox box3 in FindLogicalChildren<RichTextBox>(Tab2))
+            foreach (RichTextBox richTextBox in FindLogicalChildren<RichTextBox>(Tab2))
             {
-                box3.Document.Blocks.Clear();
+                richTextBox.Document.Blocks.Clear();
             }
-
-            var p = new Paragraph();
-            p.Inlines.Add("-");
 
             AgeYear.Inlines.Clear();
             AgeMonth.Inlines.Clear();
@@ -620,24 +617,24 @@ namespace StanfordBinet
             
             Tab2.IsEnabled = true;
             
-            EnumVisual(MainTabControl);
+            DisableTextBoxes(MainTabControl);
         }
 
-        public static void EnumVisual(Visual myVisual)
+        public static void DisableTextBoxes(Visual visual)
         {
-            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(myVisual); i++)
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(visual); i++)
             {
                 // Retrieve child visual at specified index value.
-                Visual childVisual = (Visual)VisualTreeHelper.GetChild(myVisual, i);
+                Visual childVisual = (Visual)VisualTreeHelper.GetChild(visual, i);
 
                 // Do processing of the child visual object.
-                if (childVisual is TextBox)
+                if (childVisual is TextBox textBox)
                 {
-                    (childVisual as TextBox).IsEnabled = false;
+                    textBox.IsEnabled = false;
                 }
 
                 // Enumerate children of the child visual object.
-                EnumVisual(childVisual);
+                DisableTextBoxes(childVisual);
             }
         }
 
