@@ -32,7 +32,7 @@ namespace StanfordBinet
             try
             {
                 // Check for parsed value.
-                var parsed = Convert.ToInt32(e.Text);
+                Convert.ToInt32(e.Text);
             }
             catch
             {
